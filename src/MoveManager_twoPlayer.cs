@@ -104,9 +104,9 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 
 		if (!if_AddFellower) {
 			bool is_same = false;
-			// is_same is true only when the pieces share a row or column with no wall cell between
-			// them.
-			if (current_X_F == current_X_P || current_Y_F == current_Y_P) {
+			// is_same is true only when the pieces share the row of a left/right move or the column
+			// of an up/down move with no wall cell between them.
+			if ((i != 0 && current_X_F == current_X_P) || (j != 0 && current_Y_F == current_Y_P)) {
 				if (current_X_F < current_X_P) {
 					is_same = true;
 					for (int k = current_X_F +1; k < current_X_P; k++) {
@@ -164,7 +164,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 				// Lined up: only the leading piece slides to the wall, and the other is placed
 				// directly behind it in the movement direction.
 				if (j == 1) {
-					if (current_Y_F > current_Y_P) {
+					if (current_X_F > current_X_P) {
 						while (true) {
 							if (map [current_X_F + j, current_Y_F + i] == 1) {
 								break;
@@ -194,7 +194,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 					}
 				}
 				if (j == -1) {
-					if (current_Y_F > current_Y_P) {
+					if (current_X_F > current_X_P) {
 						while (true) {
 							if (map [current_X_P + j, current_Y_P + i] == 1) {
 								break;
@@ -223,7 +223,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 					}
 				}
 				if (i == 1) {
-					if (current_X_F > current_X_P) {
+					if (current_Y_F > current_Y_P) {
 						while (true) {
 							if (map [current_X_F + j, current_Y_F + i] == 1) {
 								break;
@@ -252,7 +252,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 					}
 				}
 				if (i == -1) {
-					if (current_X_F > current_X_P) {
+					if (current_Y_F > current_Y_P) {
 						while (true) {
 							if (map [current_X_P + j, current_Y_P + i] == 1) {
 								break;
@@ -308,6 +308,10 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 				yield return new WaitForSeconds(Time.deltaTime/100);
 			}
 			PlayOnceAudio();
+			// The old cells get back their saved values before new ones are saved, so exits
+			// and floor survive being marked 2.
+			map[temp_x_F,temp_y_f]=last_state_F;
+			map[temp_x_p,temp_y_p]=last_state_P;
 			// Both pieces must be on exit cells; one piece alone on an exit counts as an ordinary
 			// step.
 			if(map[current_X_P,current_Y_P]==3 && map[current_X_F,current_Y_F]==3){
@@ -316,10 +320,6 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 				}
 				GameObject.Find("Manager").GetComponent<ChangeScene>().ChangeSceneFunction(nextSceneName);
 			}else{
-				// The old cells get back their saved values before new ones are saved, so exits
-				// and floor survive being marked 2.
-				map[temp_x_F,temp_y_f]=last_state_F;
-				map[temp_x_p,temp_y_p]=last_state_P;
 				last_state_F=map[current_X_F,current_Y_F];
 				last_state_P=map[current_X_P,current_Y_P];
 				map[current_X_P,current_Y_P]=2;

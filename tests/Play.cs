@@ -27,6 +27,26 @@ static class Play {
 		return Application.loadedLevelName;
 	}
 
+	// What the line prints: logs, sounds and scene loads.
+	public static string Output(string line) {
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try {
+			Game.Play(line);
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	// How many of Medal1 to Medal3 show.
+	public static int Medals() {
+		int count = 0;
+		for (int i = 1; i <= 3; i++) if (GameObject.Find("Medal" + i)) count++;
+		return count;
+	}
+
 	// "row,column" of the named object.
 	public static string Cell(string name) {
 		Vector3 p = GameObject.Find(name).transform.position;
