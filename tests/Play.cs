@@ -14,7 +14,9 @@ static class Play {
 	// Level files as name, text pairs; prefs start empty.
 	public static void Start(string scene, params string[] files) {
 		PlayerPrefs.DeleteAll();
-		Scenes.levels = Directory.CreateTempSubdirectory().FullName;
+		Scenes.levels = Path.Combine(AppContext.BaseDirectory, "levels");
+		if (Directory.Exists(Scenes.levels)) Directory.Delete(Scenes.levels, true);
+		Directory.CreateDirectory(Scenes.levels);
 		for (int i = 0; i < files.Length; i += 2) File.WriteAllText(Path.Combine(Scenes.levels, files[i] + ".txt"), files[i + 1]);
 		Game.Begin(scene);
 	}
