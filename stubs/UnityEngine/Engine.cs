@@ -66,11 +66,7 @@ namespace UnityEngine {
 			}
 			toDestroy.Clear();
 			Input.before = new HashSet<string>(Input.held);
-			if (loading != null && !quit) {
-				string name = loading;
-				loading = null;
-				Load(name);
-			}
+			if (loading != null && !quit) Load(loading);
 		}
 
 		/// <summary>
