@@ -130,7 +130,7 @@ public class MoveManager_zu : MonoBehaviour {
 			// Cell 4 leads to the hidden scene only when hide_scene_name is not "null". Otherwise
 			// the move falls through to the normal landing branch.
 			if (map [current_X, current_Y] == 4 && hide_scene_name != "null") {
-				if (GameObject.Find ("Manager").GetComponent<MedalCollection> ()) {
+				if (GameObject.Find ("Manager").GetComponent<ChangeScene> ()) {
 					GameObject.Find ("Manager").GetComponent<ChangeScene> ().ChangeSceneFunction (hide_scene_name);
 				}
 				// Disabling the component stops further key input while the scene changes.

@@ -37,6 +37,7 @@ public class ChangeScene : MonoBehaviour {
 			if (next_scene_name == "Exit")
 			{
 				Application.Quit();
+				yield break;
 			}
 			SceneManager.LoadScene(next_scene_name);
 		}

@@ -15,6 +15,8 @@ public class creditsManager : MonoBehaviour {
 		{
 			// Any click, Return or Escape goes back to welcome; needs ChangeScene here.
 			GetComponent<ChangeScene>().ChangeSceneFunction("welcome");
+			// Disabled, so a held key or button starts one fade only.
+			this.enabled = false;
 		}
 	}
 }

@@ -62,10 +62,12 @@ public class LevelTests {
 		Assert.Equal("2,4", Play.Cell("ZU1"));
 	}
 
-	// An enemy reaching column 1 reloads; enemies stop before a wall or the player; the exit saves.
+	// An enemy reaching column 1 reloads; enemies stop before a wall or the player; the exit saves;
+	// the hidden exit leads on with no MedalCollection on the Manager.
 	[Fact]
 	public void EnemyRules() {
 		Play.Start("x",
+			"h", Play.Level(zu, "3,5:111111204111111", "hide_scene_name=credits"),
 			"x", Play.Level(zu, "4,5:11111120011050111111"),
 			"y", Play.Level(zu, "4,5:11111120011603111111", "nextSceneName=credits"),
 			"z", Play.Level(zu, "5,7:11111111000001120053110150011111111"));
@@ -80,6 +82,11 @@ public class LevelTests {
 		Game.Begin("y");
 		Game.Play("DownArrow RightArrow");
 		Assert.Equal(1, PlayerPrefs.GetInt("y"));
+		Assert.Equal("credits", Play.Scene());
+		Game.Begin("h");
+		GameObject.Find("Manager").SetActive(false);
+		new GameObject("Manager").AddComponent<ChangeScene>().camera_layout = GameObject.Find("Fade").GetComponent<SpriteRenderer>();
+		Game.Play("RightArrow");
 		Assert.Equal("credits", Play.Scene());
 	}
 

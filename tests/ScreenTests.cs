@@ -28,11 +28,17 @@ public class ScreenTests {
 		Assert.Equal("welcome", Play.Scene());
 	}
 
+	// Held for several frames, Return starts one fade, which goes on.
 	[Fact]
 	public void CreditsReturnGoesToWelcome() {
 		Play.Start("credits");
 		Game.Play("Return");
 		Assert.Equal("welcome", Play.Scene());
+		Game.Begin("credits");
+		Input.held.Add("Return");
+		for (int n = 0; n < 25; n++) Engine.Frame();
+		Input.held.Clear();
+		Assert.Equal(0.5f, GameObject.Find("Fade").GetComponent<SpriteRenderer>().color.a, 1);
 	}
 
 	[Fact]

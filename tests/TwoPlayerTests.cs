@@ -14,16 +14,21 @@ public class TwoPlayerTests {
 	}
 
 	// In one column, a move down sends the front piece to the wall and the other right behind it;
-	// then joined, the pair stops as soon as either piece is blocked.
+	// then joined, the pair stops as soon as either piece is blocked. In one row, the partner in
+	// front leads a move right.
 	[Fact]
 	public void LinedUpThenJoined() {
-		Play.Start("t", "t", Play.Level(mover, "7,7:1111111100000110200011000001102000110000111111111"));
+		Play.Start("t", "t", Play.Level(mover, "7,7:1111111100000110200011000001102000110000111111111"), "r", Play.Level(mover, "5,7:11111111200201100000110000011111111"));
 		Game.Play("DownArrow");
 		Assert.Equal("4,2", Play.Cell("Player"));
 		Assert.Equal("5,2", Play.Cell("Player_Fellow"));
 		Game.Play("RightArrow");
 		Assert.Equal("4,4", Play.Cell("Player"));
 		Assert.Equal("5,4", Play.Cell("Player_Fellow"));
+		Game.Begin("r");
+		Game.Play("RightArrow");
+		Assert.Equal("1,4", Play.Cell("Player"));
+		Assert.Equal("1,5", Play.Cell("Player_Fellow"));
 	}
 
 	// The partner rests on its exit while the player slides onto the other one.
