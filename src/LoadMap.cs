@@ -5,8 +5,8 @@ public class LoadMap : MonoBehaviour {
 	private string fileContent;
 	public string mapFileContent;
 	int[,] map;
-	int Weight; //宽
-	int Heigth; //高
+	int Width; //宽
+	int Height; //高
 	/// <summary>
 	/// Cell is indexed directly by the digit, so a map using 6 needs a seventh entry.
 	/// </summary>
@@ -50,12 +50,12 @@ public class LoadMap : MonoBehaviour {
 			if (mapFileContent[i] == ',') {
 				start = 0;
 				end = i;
-				Heigth = int.Parse(mapFileContent.Substring (start, end-start));
+				Height = int.Parse(mapFileContent.Substring (start, end-start));
 			}
 			if (mapFileContent[i] == ':') {
 				start = end + 1;
 				end = i;
-				Weight = int.Parse (mapFileContent.Substring (start, end-start));
+				Width = int.Parse (mapFileContent.Substring (start, end-start));
 				// Stopping at the colon keeps grid digits from being read as header.
 				break;
 			}
@@ -63,9 +63,9 @@ public class LoadMap : MonoBehaviour {
 		start = end + 1;
 		end = mapFileContent.Length;
 		mapFileContent = mapFileContent.Substring (start, end - start);
-		map = new int[Heigth, Weight];
-		for (int i=0;i<Heigth;i++)
-			for (int j=0;j<Weight;j++) {
+		map = new int[Height, Width];
+		for (int i=0;i<Height;i++)
+			for (int j=0;j<Width;j++) {
 				// Each cell is one character, so codes are 0 to 9; a newline or space makes
 				// int.Parse throw.
 				map[i, j] = int.Parse (mapFileContent.Substring (idex, 1));
@@ -78,8 +78,8 @@ public class LoadMap : MonoBehaviour {
 	/// y=-0.375.
 	/// </summary>
 	void CreateMap() {
-		for (int i=0;i<Heigth;i++) {
-			for (int j=0;j<Weight;j++) {
+		for (int i=0;i<Height;i++) {
+			for (int j=0;j<Width;j++) {
 				if (map [i, j] == 0) {
 					GameObject temp = (GameObject)Instantiate (Cell [map [i, j]], new Vector3 (j, -3, -i), transform.rotation);
 					temp.transform.parent = transform;

@@ -10,8 +10,8 @@ public class MoveManager_2_10 : MonoBehaviour {
 	private LoadMap mapManager;
 	private string mapFileContent;
 	private int[,] map;
-	private int Weight;
-	private int Heigth;
+	private int Width;
+	private int Height;
 	private int current_X_P;
 	private int current_Y_P;
 	private bool is_moving;
@@ -133,21 +133,21 @@ public class MoveManager_2_10 : MonoBehaviour {
 			if(mapFileContent[m]==','){
 				i=0;
 				j=m;
-				Heigth = int.Parse(mapFileContent.Substring(i,j-i));
+				Height = int.Parse(mapFileContent.Substring(i,j-i));
 			}
 			if(mapFileContent[m]==':'){
 				i=j+1;
 				j=m;
-				Weight=int.Parse(mapFileContent.Substring(i,j-i));
+				Width=int.Parse(mapFileContent.Substring(i,j-i));
 				break;
 			}
 		}
 		i = j + 1;
 		j = mapFileContent.Length;
 		mapFileContent = mapFileContent.Substring(i,j-i);
-		map = new int[Heigth,Weight];
-		for(int m=0;m<Heigth;m++){
-			for(int n=0;n<Weight;n++){
+		map = new int[Height,Width];
+		for(int m=0;m<Height;m++){
+			for(int n=0;n<Width;n++){
 				map[m,n]=int.Parse(mapFileContent.Substring(k,1));
 				if(map[m,n]==2){
 					SetInitPosition(m,n);

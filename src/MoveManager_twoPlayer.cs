@@ -10,8 +10,8 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 	private LoadMap mapManager;
 	private string mapFileContent;
 	private int[,] map;
-	private int Weight;
-	private int Heigth;
+	private int Width;
+	private int Height;
 	private int current_X_P;
 	private int current_Y_P;
 	private bool is_moving;
@@ -345,23 +345,23 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 			if(mapFileContent[m]==','){
 				i=0;
 				j=m;
-				Heigth = int.Parse(mapFileContent.Substring(i,j-i));
+				Height = int.Parse(mapFileContent.Substring(i,j-i));
 			}
 			if(mapFileContent[m]==':'){
 				i=j+1;
 				j=m;
-				Weight=int.Parse(mapFileContent.Substring(i,j-i));
+				Width=int.Parse(mapFileContent.Substring(i,j-i));
 				break;
 			}
 		}
 		i = j + 1;
 		j = mapFileContent.Length;
 		mapFileContent = mapFileContent.Substring(i,j-i);
-		map = new int[Heigth,Weight];
+		map = new int[Height,Width];
 		bool isMarked = false;
 		bool isEndMarked = false;
-		for(int m=0;m<Heigth;m++){
-			for(int n=0;n<Weight;n++){
+		for(int m=0;m<Height;m++){
+			for(int n=0;n<Width;n++){
 				map[m,n]=int.Parse(mapFileContent.Substring(k,1));
 				// The first 2 in row-major order is the player and the second is the partner; the
 				// first 3 places End1 and the second End2.

@@ -7,8 +7,8 @@ public class MoveManager_zu : MonoBehaviour {
 	private LoadMap mapManager;
 	private string mapFileContent;
 	private int[,] map;
-	private int Weight;
-	private int Heigth;
+	private int Width;
+	private int Height;
 	private int current_X;
 	private int current_Y;
 	private bool is_moving;
@@ -208,7 +208,7 @@ public class MoveManager_zu : MonoBehaviour {
 	private void LoadMapFile () {
 		mapFileContent = mapManager.getFileContent ();
 
-		//i变量先存储Heigth,j变量在调用create前存储weight,i,j用于截取后转换int变量
+		//i变量先存储Height,j变量在调用create前存储Width,i,j用于截取后转换int变量
 		int i = 0;
 		int j = 0;
 		int k = 0;
@@ -216,12 +216,12 @@ public class MoveManager_zu : MonoBehaviour {
 			if (mapFileContent [temp] == ',') {
 				i = 0;
 				j = temp;
-				Heigth = int.Parse (mapFileContent.Substring (i, j - i));
+				Height = int.Parse (mapFileContent.Substring (i, j - i));
 			}
 			if (mapFileContent [temp] == ':') {
 				i = j + 1;
 				j = temp;
-				Weight = int.Parse (mapFileContent.Substring (i, j - i));
+				Width = int.Parse (mapFileContent.Substring (i, j - i));
 				break;
 			}
 		}
@@ -230,9 +230,9 @@ public class MoveManager_zu : MonoBehaviour {
 		i = j + 1;
 		j = mapFileContent.Length;
 		mapFileContent = mapFileContent.Substring (i, j - i);
-		map = new int[Heigth, Weight];
-		for (i = 0; i < Heigth; i++) {
-			for (j = 0; j < Weight; j++) {
+		map = new int[Height, Width];
+		for (i = 0; i < Height; i++) {
+			for (j = 0; j < Width; j++) {
 				// Each cell is one character, so cell values must be 0 to 9.
 				map [i, j] = int.Parse (mapFileContent.Substring (k, 1));
 				if (map [i, j] == 2) {
