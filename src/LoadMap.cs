@@ -45,7 +45,7 @@ public class LoadMap : MonoBehaviour {
 	/// rows 010 and 203.
 	/// </summary>
 	void LoadMapFile(){
-		int start = 0, end = 0, idex = 0;
+		int start = 0, end = 0, index = 0;
 		for (int i = 0; i < mapFileContent.Length; i++) {
 			if (mapFileContent[i] == ',') {
 				start = 0;
@@ -68,8 +68,8 @@ public class LoadMap : MonoBehaviour {
 			for (int j=0;j<Width;j++) {
 				// Each cell is one character, so codes are 0 to 9; a newline or space makes
 				// int.Parse throw.
-				map[i, j] = int.Parse (mapFileContent.Substring (idex, 1));
-				idex = idex + 1;
+				map[i, j] = int.Parse (mapFileContent.Substring (index, 1));
+				index = index + 1;
 			}
 	}
 
