@@ -72,8 +72,8 @@ public class MoveManager_2_10 : MonoBehaviour {
 		is_moving = true;
 		int temp_x_p = current_X_P;
 		int temp_y_p = current_Y_P;
-		int temp_x_F = current_X_E;
-		int temp_y_f = current_Y_E;
+		int temp_x_e = current_X_E;
+		int temp_y_e = current_Y_E;
 		while (true) {
 			// Stops only when both pieces are blocked; until then each one that is still free
 			// keeps sliding.
@@ -95,7 +95,7 @@ public class MoveManager_2_10 : MonoBehaviour {
 			}
 		}
 		// A move where neither piece shifted costs no step and plays no sound.
-		if (current_X_P != temp_x_p || current_Y_P != temp_y_p ||current_X_E != temp_x_F || current_Y_E != temp_y_f) {
+		if (current_X_P != temp_x_p || current_Y_P != temp_y_p ||current_X_E != temp_x_e || current_Y_E != temp_y_e) {
 			while (this.transform.position != new Vector3 (current_Y_P, 0, -current_X_P) || End_Object.transform.position != new Vector3 (current_Y_E, -0.375f, -current_X_E)) {
 				if(this.transform.position != new Vector3 (current_Y_P, 0, -current_X_P)){
 				this.transform.position = this.transform.position + new Vector3(i,0,-j) * moveSpeed;

@@ -15,7 +15,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 	private int current_X_P;
 	private int current_Y_P;
 	private bool is_moving;
-	private bool is_bottom_down;
+	private bool is_button_down;
 	private GameObject Player_Fellow_Object;
 	private int current_X_F;
 	private int current_Y_F;
@@ -39,49 +39,49 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 	void Start ()
 	{
 		is_moving = false;
-		is_bottom_down=false;
+		is_button_down=false;
 		LoadMapFile();
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-		// is_bottom_down allows only one move per key press; holding a key does not repeat it.
+		// is_button_down allows only one move per key press; holding a key does not repeat it.
 		if (Input.GetKeyDown (KeyCode.D)||Input.GetKeyDown (KeyCode.RightArrow)) {
-			if(!is_bottom_down && !is_moving){
-			is_bottom_down = true;
+			if(!is_button_down && !is_moving){
+			is_button_down = true;
 			StartCoroutine (move (1, 0));	
 			}
 		}
 		if(Input.GetKeyUp (KeyCode.D)||Input.GetKeyUp (KeyCode.RightArrow)){
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 		if (Input.GetKeyDown (KeyCode.A)||Input.GetKeyDown (KeyCode.LeftArrow)) {
-			if(!is_bottom_down && !is_moving){
-				is_bottom_down = true;
+			if(!is_button_down && !is_moving){
+				is_button_down = true;
 				StartCoroutine (move (-1, 0));	
 			}
 		}
 		if(Input.GetKeyUp (KeyCode.A)||Input.GetKeyUp (KeyCode.LeftArrow)){
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 		if (Input.GetKeyDown (KeyCode.S)||Input.GetKeyDown (KeyCode.DownArrow)) {
-			if(!is_bottom_down && !is_moving){
-				is_bottom_down = true;
+			if(!is_button_down && !is_moving){
+				is_button_down = true;
 				StartCoroutine (move (0, 1));	
 			}
 		}
 		if(Input.GetKeyUp (KeyCode.S)||Input.GetKeyUp (KeyCode.DownArrow)){
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 		if (Input.GetKeyDown (KeyCode.W)||Input.GetKeyDown (KeyCode.UpArrow)) {
-			if(!is_bottom_down && !is_moving){
-				is_bottom_down = true;
+			if(!is_button_down && !is_moving){
+				is_button_down = true;
 				StartCoroutine (move (0, -1));	
 			}
 		}
 		if(Input.GetKeyUp (KeyCode.W)||Input.GetKeyUp (KeyCode.UpArrow)){
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 		if (Input.GetKeyDown (KeyCode.Return)) {
 			Debug.Log(if_AddFellower);
@@ -98,7 +98,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 		is_moving = true;
 		int temp_x_p = current_X_P;
 		int temp_y_p = current_Y_P;
-		int temp_x_F = current_X_F;
+		int temp_x_f = current_X_F;
 		int temp_y_f = current_Y_F;
 		//判断是否共线
 
@@ -297,7 +297,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 						}}
 				}
 		}
-		if (current_X_P != temp_x_p || current_Y_P != temp_y_p ||current_X_F != temp_x_F || current_Y_F != temp_y_f) {
+		if (current_X_P != temp_x_p || current_Y_P != temp_y_p ||current_X_F != temp_x_f || current_Y_F != temp_y_f) {
 			while (this.transform.position != new Vector3 (current_Y_P, 0, -current_X_P) || Player_Fellow_Object.transform.position != new Vector3 (current_Y_F, 0, -current_X_F)) {
 				if(this.transform.position != new Vector3 (current_Y_P, 0, -current_X_P)){
 					this.transform.position = this.transform.position + new Vector3(i,0,-j) * moveSpeed;
@@ -310,7 +310,7 @@ public class MoveManager_twoPlayer : MonoBehaviour {
 			PlayOnceAudio();
 			// The old cells get back their saved values before new ones are saved, so exits
 			// and floor survive being marked 2.
-			map[temp_x_F,temp_y_f]=last_state_F;
+			map[temp_x_f,temp_y_f]=last_state_F;
 			map[temp_x_p,temp_y_p]=last_state_P;
 			// Both pieces must be on exit cells; one piece alone on an exit counts as an ordinary
 			// step.

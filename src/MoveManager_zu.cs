@@ -12,7 +12,7 @@ public class MoveManager_zu : MonoBehaviour {
 	private int current_X;
 	private int current_Y;
 	private bool is_moving;
-	private bool is_bottom_down;
+	private bool is_button_down;
 	private GameObject End_Object;
 
 
@@ -29,7 +29,7 @@ public class MoveManager_zu : MonoBehaviour {
 	public string hide_scene_name = "null";
 
 	void Awake() {
-		is_bottom_down = false;
+		is_button_down = false;
 		is_moving = false;
 		mapManager = GameObject.Find ("Map").GetComponent <LoadMap> ();
 		End_Object = GameObject.Find ("End");
@@ -44,43 +44,43 @@ public class MoveManager_zu : MonoBehaviour {
 
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.D) || Input.GetKeyDown (KeyCode.RightArrow)) {
-			if (!is_bottom_down && !is_moving) {
-				is_bottom_down = true;
+			if (!is_button_down && !is_moving) {
+				is_button_down = true;
 				StartCoroutine (move (1, 0));
 			}
 		}
 		if (Input.GetKeyUp (KeyCode.D) || Input.GetKeyUp (KeyCode.RightArrow)) {
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 
 		if (Input.GetKeyDown (KeyCode.A) || Input.GetKeyDown (KeyCode.LeftArrow)) {
-			if (!is_bottom_down && !is_moving) {
-				is_bottom_down = true;
+			if (!is_button_down && !is_moving) {
+				is_button_down = true;
 				StartCoroutine (move (-1, 0));
 			}
 		}
 		if (Input.GetKeyUp (KeyCode.A) || Input.GetKeyUp (KeyCode.LeftArrow)) {
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 
 		if (Input.GetKeyDown (KeyCode.S) || Input.GetKeyDown (KeyCode.DownArrow)) {
-			if (!is_bottom_down && !is_moving) {
-				is_bottom_down = true;
+			if (!is_button_down && !is_moving) {
+				is_button_down = true;
 				StartCoroutine (move (0, 1));
 			}
 		}
 		if (Input.GetKeyUp (KeyCode.S) || Input.GetKeyUp (KeyCode.DownArrow)) {
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 
 		if (Input.GetKeyDown (KeyCode.W) || Input.GetKeyDown (KeyCode.UpArrow)) {
-			if (!is_bottom_down && !is_moving) {
-				is_bottom_down = true;
+			if (!is_button_down && !is_moving) {
+				is_button_down = true;
 				StartCoroutine (move (0, -1));
 			}
 		}
 		if (Input.GetKeyUp (KeyCode.W) || Input.GetKeyUp (KeyCode.UpArrow)) {
-			is_bottom_down = false;
+			is_button_down = false;
 		}
 
 		//退出
