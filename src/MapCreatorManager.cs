@@ -12,13 +12,13 @@ public class MapCreatorManager : MonoBehaviour {
 	public GameObject[] Cell;
 
 	//记录进度，一步一步的类似格子走动。
-	private int CURRENT_I;
-	private int CURRENT_J;
+	private int current_I;
+	private int current_J;
 
 	//创造物 ，就是如原作中的那个小东西。
 	public GameObject Creator;
 
-	private bool IS_MOVING;
+	private bool is_moving;
 
 	//地图转换为字符串，方便之后存储文件之用。
 	public string MapContent;
@@ -40,10 +40,10 @@ public class MapCreatorManager : MonoBehaviour {
 				}
 			}
 		}
-		IS_MOVING = false;
-		CURRENT_I = 0;
-		CURRENT_J = 0;
-		Creator.transform.position = new Vector3 (CURRENT_J, 0, -CURRENT_I);
+		is_moving = false;
+		current_I = 0;
+		current_J = 0;
+		Creator.transform.position = new Vector3 (current_J, 0, -current_I);
 		// Writes the "H,W:" header. saveFile appends the digits after it.
 		MapContent = Heigth.ToString () + ',' + Weight.ToString () + ':';
 	}
@@ -53,22 +53,22 @@ public class MapCreatorManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// IS_MOVING makes a held axis move the creator only once. It clears only when both axes
+		// is_moving makes a held axis move the creator only once. It clears only when both axes
 		// return near zero.
-		if (Input.GetAxis ("Horizontal") != 0 && !IS_MOVING) {
+		if (Input.GetAxis ("Horizontal") != 0 && !is_moving) {
 			if (Input.GetAxis ("Horizontal") > 0) {
 				Move (0, 1);
 			} else {
 				Move (0, -1);
 			}
-		} else if (Input.GetAxis ("Vertical") != 0 && !IS_MOVING) {
+		} else if (Input.GetAxis ("Vertical") != 0 && !is_moving) {
 			if (Input.GetAxis ("Vertical") > 0) {
 				Move (-1, 0);
 			} else {
 				Move (1, 0);
 			}
-		} else if (IS_MOVING && Mathf.Abs (Input.GetAxis ("Horizontal")) <= 0.01f && Mathf.Abs (Input.GetAxis ("Vertical")) <= 0.01f) {
-			IS_MOVING = false;
+		} else if (is_moving && Mathf.Abs (Input.GetAxis ("Horizontal")) <= 0.01f && Mathf.Abs (Input.GetAxis ("Vertical")) <= 0.01f) {
+			is_moving = false;
 		}
 
 		if (Input.GetKeyDown (KeyCode.Return)) {
@@ -80,20 +80,20 @@ public class MapCreatorManager : MonoBehaviour {
 		}
 
 		// Only an empty cell can be painted. A painted cell cannot be changed until Restart.
-		if (map [CURRENT_I, CURRENT_J] == 0) {
+		if (map [current_I, current_J] == 0) {
 			if (Input.GetKeyDown (KeyCode.Keypad1)) {
-				map [CURRENT_I, CURRENT_J] = 1;
-				GameObject temp = Instantiate (Cell [1], new Vector3 (CURRENT_J, 0, -CURRENT_I), this.transform.rotation) as GameObject;
+				map [current_I, current_J] = 1;
+				GameObject temp = Instantiate (Cell [1], new Vector3 (current_J, 0, -current_I), this.transform.rotation) as GameObject;
 				temp.transform.parent = this.transform;
 			}
 			if (Input.GetKeyDown (KeyCode.Keypad2)) {
-				map [CURRENT_I, CURRENT_J] = 2;
-				GameObject temp = Instantiate (Cell [2], new Vector3 (CURRENT_J, 0, -CURRENT_I), this.transform.rotation) as GameObject;
+				map [current_I, current_J] = 2;
+				GameObject temp = Instantiate (Cell [2], new Vector3 (current_J, 0, -current_I), this.transform.rotation) as GameObject;
 				temp.transform.parent = this.transform;
 			}
 			if (Input.GetKeyDown (KeyCode.Keypad3)) {
-				map [CURRENT_I, CURRENT_J] = 3;
-				GameObject temp = Instantiate (Cell [3], new Vector3 (CURRENT_J, 0, -CURRENT_I), this.transform.rotation) as GameObject;
+				map [current_I, current_J] = 3;
+				GameObject temp = Instantiate (Cell [3], new Vector3 (current_J, 0, -current_I), this.transform.rotation) as GameObject;
 				temp.transform.parent = this.transform;
 			}
 		}
@@ -103,11 +103,11 @@ public class MapCreatorManager : MonoBehaviour {
 
 	//地事添加完成后，游戏者便可以自己手动控制。
 	void Move(int i,int j){
-		IS_MOVING = true;
-		if (CURRENT_I + i >= 0 && CURRENT_I + i < Heigth && CURRENT_J + j >= 0 && CURRENT_J + j < Weight) {
-			CURRENT_I += i;
-			CURRENT_J += j;
-			Creator.transform.position = new Vector3 (CURRENT_J, 0, -CURRENT_I);
+		is_moving = true;
+		if (current_I + i >= 0 && current_I + i < Heigth && current_J + j >= 0 && current_J + j < Weight) {
+			current_I += i;
+			current_J += j;
+			Creator.transform.position = new Vector3 (current_J, 0, -current_I);
 		}
 	}
 
@@ -143,10 +143,10 @@ public class MapCreatorManager : MonoBehaviour {
 				}
 			}
 		}
-		IS_MOVING = false;
-		CURRENT_I = 0;
-		CURRENT_J = 0;
-		Creator.transform.position = new Vector3 (CURRENT_J, 0, -CURRENT_I);
+		is_moving = false;
+		current_I = 0;
+		current_J = 0;
+		Creator.transform.position = new Vector3 (current_J, 0, -current_I);
 		MapContent = Heigth.ToString () + ',' + Weight.ToString () + ':';
 	}
 }
