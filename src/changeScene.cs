@@ -26,12 +26,12 @@ public class ChangeScene : MonoBehaviour {
 		next_scene_name = scene_name;
 	}
 	// after [delay] seconds, load the next level.
-	IEnumerator delayScene(int temp){
-		int index = 50;
-		if (temp == 1)
+	IEnumerator delayScene(int direction){
+		int steps = 50;
+		if (direction == 1)
 		{
-			for(int i=0;i<index;i++) {
-				camera_layout.color = Color.Lerp(ShowScene,HideScene, (1.0f*i)/index);
+			for(int i=0;i<steps;i++) {
+				camera_layout.color = Color.Lerp(ShowScene,HideScene, (1.0f*i)/steps);
 				yield return new WaitForSeconds(delay_scene_speed);  
 			} 
 			if (next_scene_name == "Exit")
@@ -45,7 +45,7 @@ public class ChangeScene : MonoBehaviour {
 		{
 			for(int i=0;i<100;i++) {
 				// Lerp clamps t, so steps 50 to 99 just hold ShowScene.
-				camera_layout.color = Color.Lerp(HideScene,ShowScene, (1.0f*i)/index);
+				camera_layout.color = Color.Lerp(HideScene,ShowScene, (1.0f*i)/steps);
 				yield return new WaitForSeconds(delay_scene_speed);  
 			} 
 		}
